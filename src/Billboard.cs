@@ -18,6 +18,7 @@ public class Billboard : MonoBehaviour
         // Copying the camera's forward rather than aiming at its position keeps the sprite
         // parallel to the screen.
         transform.forward = cameraTrans.forward;
+        cor = StartCoroutine(Show());
     }
 
     IEnumerator Show()

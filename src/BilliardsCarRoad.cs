@@ -45,8 +45,9 @@ public class BilliardsCarRoad : BilliardsRoad
         // The first car comes after a random delay of 0.3 to 2 seconds.
         yield return new WaitForSeconds(Random.Range(0.3f, 2f));
 
-        // The loop also ends once isCrash is set, even without deactivation.
-        while (!isCrash)
+        // The loop also ends once isCrash is set, even without deactivation, and when Place has
+        // turned traffic off.
+        while (!isCrash && speedRate > 0)
         {
             Vector3 pos = GetMaxPos(isRightStraight, false);
 
