@@ -39,7 +39,7 @@ public class BaseCar : Obstacle
 		}
 	}
 
-	public override void Lanch()
+	public override void Launch()
 	{
 		// Lights go out before the base launch runs.
 		for (int loop = 0; loop < lights.Length; loop++)
@@ -47,7 +47,7 @@ public class BaseCar : Obstacle
 			lights[loop].Hide();
 		}
 
-		base.Lanch();
+		base.Launch();
 	}
 
 	protected virtual void OnTriggerEnter(Collider col)

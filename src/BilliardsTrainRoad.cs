@@ -84,7 +84,7 @@ public class BilliardsTrainRoad : BilliardsRoad, ITrainRoad
         if (!isCrash)
         {
             isCrash = true;
-            alarm.StopAlart();
+            alarm.StopAlarm();
         }
     }
 }

@@ -58,7 +58,7 @@ public class Obstacle : MapObject
 		}
 	}
 
-	public virtual void Lanch()
+	public virtual void Launch()
 	{
 		StartCoroutine(Blow(Vector3.up * 20));
 	}
@@ -114,10 +114,10 @@ public class CrossingAlarm : MonoBehaviour
 	public void Deactivate()
 	{
 		StopCoroutine(cor);
-		StopAlart();
+		StopAlarm();
 	}
 
-	public void StopAlart()
+	public void StopAlarm()
 	{
 		IsRinging = false;
 	}

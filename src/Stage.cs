@@ -127,7 +127,7 @@ public class PlayerEffect : MonoBehaviour
 public class AdsManager : SingletonMonoBehaviour<AdsManager>
 {
 	public static bool SucceedContinueGameCall;
-	public static bool FauilContinueGameCall;
+	public static bool FailContinueGameCall;
 
 	// A rewarded video can be shown.
 	public bool succeedClock => ASCSDKInterface.Instance.GetVideoFlag();
@@ -139,7 +139,7 @@ public class AdsManager : SingletonMonoBehaviour<AdsManager>
 			if (videoEvent == VideoEvent.ContinueGame)
 			{
 				SucceedContinueGameCall = watched;
-				FauilContinueGameCall = !watched;
+				FailContinueGameCall = !watched;
 			}
 		});
 	}

@@ -60,7 +60,7 @@ public class PanelTests
 		ASCSDKInterface.Instance.VideoWatched = false;
 		panel.GetComponent<ContinueSystem>().OnTapContinue();
 		ASCSDKInterface.Instance.VideoWatched = true;
-		Assert.False(AdsManager.FauilContinueGameCall);
+		Assert.False(AdsManager.FailContinueGameCall);
 		Assert.Equal("Game", LoadedNext());
 
 		ASCSDKInterface.Instance.VideoReady = false;

@@ -85,7 +85,7 @@ public class TrafficTests
 		var played = SoundManager.Instance.GetComponent<AudioSource>().played;
 		Assert.Equal(new[] { ("horn", 0.5f), ("horn", 0.5f) }, played.Select(p => (p.clip.name, p.volume)));
 
-		car.Lanch();
+		car.Launch();
 		Assert.Empty(car.GetComponentsInChildren<ObstacleLight>());
 		Frames(0.5f);
 		Assert.True(car.MyWorldPos.y > 5);

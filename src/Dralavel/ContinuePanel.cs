@@ -32,7 +32,7 @@ namespace Dralavel
 
             continueSystem = GetComponent<ContinueSystem>();
 
-            continueSystem.ResistAction(
+            continueSystem.RegisterAction(
                 new System.Action<float>(OnCountDown),
                 new System.Action(OnTimeOut),
                 new System.Action(OnContinue),
@@ -151,12 +151,12 @@ namespace Dralavel
                     AdsManager.SucceedContinueGameCall = false;
                     break;
                 }
-                if (AdsManager.FauilContinueGameCall)
+                if (AdsManager.FailContinueGameCall)
                 {
 
                     AfterAds();
 
-                    AdsManager.FauilContinueGameCall = false;
+                    AdsManager.FailContinueGameCall = false;
 
 
                     break;

@@ -15,7 +15,7 @@ namespace Dralavel
 		private Action onCancel;
 		private Coroutine countDown;
 
-		public void ResistAction(Action<float> onCountDown, Action onTimeOut, Action onContinue, Action onCancel)
+		public void RegisterAction(Action<float> onCountDown, Action onTimeOut, Action onContinue, Action onCancel)
 		{
 			this.onCountDown = onCountDown;
 			this.onTimeOut = onTimeOut;

@@ -42,8 +42,8 @@ namespace Dralavel {
 
 		IEnumerator PlayPerformance(float _duration) {
 
-			// An UnclokRate of exactly 1 keeps the skin shop button hidden.
-			if (skinButton.UnclokRate != 1) { transSkinButton.Activate(); }
+			// An UnlockRate of exactly 1 keeps the skin shop button hidden.
+			if (skinButton.UnlockRate != 1) { transSkinButton.Activate(); }
 			// The next button appears one second after the skin button.
 			yield return new WaitForSeconds(1f);
 

@@ -70,6 +70,6 @@ namespace Dralavel.Skin
 	public class SkinButton : MonoBehaviour
 	{
 		/// <summary> The saved unlock progress of the next skin, 0 to 1. </summary>
-		public float UnclokRate => PlayerPrefs.GetFloat("SkinUnlockRate");
+		public float UnlockRate => PlayerPrefs.GetFloat("SkinUnlockRate");
 	}
 }
