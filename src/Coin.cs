@@ -94,11 +94,11 @@ public class Coin : MapObject
             if (myType == Type.Big)
             {
                 money = 20;
-                Dralavel.SingletonMonoBehaviour<Dralavel.SoundManager>.Instance.Play(SoundType.SE, getBigSE, Dralavel.SoundManager.Space.TwoD, 0, 0.4f);
+                SingletonMonoBehaviour<SoundManager>.Instance.Play(SoundType.SE, getBigSE, SoundManager.Space.TwoD, 0, 0.4f);
             }
             else
             {
-                Dralavel.SingletonMonoBehaviour<Dralavel.SoundManager>.Instance.Play(SoundType.SE, getSE, Dralavel.SoundManager.Space.TwoD, 0, 0.4f);
+                SingletonMonoBehaviour<SoundManager>.Instance.Play(SoundType.SE, getSE, SoundManager.Space.TwoD, 0, 0.4f);
             }
             SingletonMonoBehaviour<MoneyManager>.Instance.EarnOnView(money);
 

@@ -32,16 +32,13 @@ public class CoinSpawner : BaseGimmick
         // 方向
         Vector3 dir = myFloor.Forward;
 
-        Vector3 shorizontalDir = dir;
-        shorizontalDir.y = 0;
-
         float firstDis = 0;
 
         // Both arcs use the same direction, so the second segment keeps the first one's launch
         // angle.
         Vector3 diagonalDir = (dir + Vector3.forward).normalized;
 
-        float firstDeg = Dralavel.DralavelMath.VecToDeg(new Vector2(diagonalDir.z, diagonalDir.y));
+        float firstDeg = DralavelMath.VecToDeg(new Vector2(diagonalDir.z, diagonalDir.y));
 
         Vector3 horizontalDir = diagonalDir; horizontalDir.y = 0;
         float horizontalDirDeg = GetMaxHeightHorizontalPos(v0, firstDeg);
@@ -49,7 +46,7 @@ public class CoinSpawner : BaseGimmick
         // 方向
         Vector3 secondDir = (dir + Vector3.forward).normalized;
 
-        float secondDeg = Dralavel.DralavelMath.VecToDeg(new Vector2(secondDir.z, secondDir.y));
+        float secondDeg = DralavelMath.VecToDeg(new Vector2(secondDir.z, secondDir.y));
 
         Vector3 secondHorizontalDir = secondDir; secondHorizontalDir.y = 0;
 
@@ -62,12 +59,12 @@ public class CoinSpawner : BaseGimmick
             Vector3 putPos = Vector3.zero;
             if (firstDis < horizontalDirDeg)
             {
-                putPos = Dralavel.DralavelMath.GetParabolaPos(
+                putPos = DralavelMath.GetParabolaPos(
                     v0, firstDeg, firstDis, horizontalDir);
             }
             else
             {
-                putPos = Dralavel.DralavelMath.GetParabolaPos(
+                putPos = DralavelMath.GetParabolaPos(
                     v0, secondDeg, secondHorizontalDirDeg + firstDis - horizontalDirDeg, secondHorizontalDir);
             }
 
@@ -90,7 +87,7 @@ public class CoinSpawner : BaseGimmick
     {
         // Half the projectile range v0²·sin(2θ)/g, i.e. where the arc peaks; with v0 20, 45° and g
         // 9.81 it is about 20.4.
-        float y2 = (v0 * v0) * Mathf.Sin((Mathf.PI / 180) * 2 * deg);
+        float y2 = (v0 * v0) * Mathf.Sin(Mathf.Deg2Rad * 2 * deg);
         float y = y2 / Mathf.Abs(Physics.gravity.y);
         return y * 0.5f;
     }

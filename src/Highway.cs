@@ -17,11 +17,9 @@ public class Highway : SideRoad
         //柱にマテリアルを付ける
         foreach (Transform piller in pillerParent)
         {
-            var mat = piller.GetComponent<Renderer>().sharedMaterial;
-            mat = EnvironmentManager.Instance.TreeMat;
             // Every pillar now shares one material, so editing it changes all pillars and trees
             // together.
-            piller.GetComponent<Renderer>().sharedMaterial = mat;
+            piller.GetComponent<Renderer>().sharedMaterial = EnvironmentManager.Instance.TreeMat;
         }
     }
 
@@ -31,7 +29,7 @@ public class Highway : SideRoad
         // 4 seconds.
         base.Activate(floor, () => { return UnityEngine.Random.Range(1f,4f); });
 
-        this.UpdateSpeedRate(UnityEngine.Random.Range(2f,2.5f));
+        UpdateSpeedRate(UnityEngine.Random.Range(2f,2.5f));
 
         //地面生成
         GroundManager.Instance.PutGround(floor, floor.EndPos, SideType.MapObjGround, false);

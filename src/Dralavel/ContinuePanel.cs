@@ -33,10 +33,10 @@ namespace Dralavel
             continueSystem = GetComponent<ContinueSystem>();
 
             continueSystem.RegisterAction(
-                new System.Action<float>(OnCountDown),
-                new System.Action(OnTimeOut),
-                new System.Action(OnContinue),
-                new System.Action(OnCancel));
+                OnCountDown,
+                OnTimeOut,
+                OnContinue,
+                OnCancel);
 
             reviveGauge = GetComponentInChildren<ReviveGauge>(true);
 

@@ -33,7 +33,7 @@ namespace Dralavel {
 			transSkinButton.Deactivate();
 			newColorButton.Deactivate();
 
-			StartCoroutine(PlayPerformance(3f));
+			StartCoroutine(PlayPerformance(duration));
 
 			if (ASCSDKInterface.Instance.GetIntersFlag()) {
 				ASCSDKInterface.Instance.ShowInters();// ここでinterstitialをよぶ
