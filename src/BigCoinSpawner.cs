@@ -37,17 +37,17 @@ public class BigCoinSpawner : CoinSpawner
 
         for (int i = 0; i < maxPutCount; i++)
         {
-            Vector3 randomPos = Vector3.zero;
+            Vector3 arcPos = Vector3.zero;
 
             // Coins before the first arc's peak follow that arc. Later coins continue on the
             // second arc from its peak, shifted by the time already past.
             if (time < maxHeightHorizontal1)
-                randomPos = DralavelMath.GetParabolaPos(v0, deg1, time, dir1_flat);
+                arcPos = DralavelMath.GetParabolaPos(v0, deg1, time, dir1_flat);
             else
-                randomPos = DralavelMath.GetParabolaPos(v0, deg2, maxHeightHorizontal2 + time - maxHeightHorizontal1, dir2_flat);
+                arcPos = DralavelMath.GetParabolaPos(v0, deg2, maxHeightHorizontal2 + time - maxHeightHorizontal1, dir2_flat);
 
             Coin coin = SingletonMonoBehaviour<ObjectPutter>.Instance.PutObject(SpawnerType.Coin).GetComponent<Coin>();
-            coin.transform.position = baseSpawnPos + randomPos;
+            coin.transform.position = baseSpawnPos + arcPos;
             coin.Activate(this, Coin.Type.Big);
 
             time += coinInterval;

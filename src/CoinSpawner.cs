@@ -41,7 +41,7 @@ public class CoinSpawner : BaseGimmick
         float firstDeg = DralavelMath.VecToDeg(new Vector2(diagonalDir.z, diagonalDir.y));
 
         Vector3 horizontalDir = diagonalDir; horizontalDir.y = 0;
-        float horizontalDirDeg = GetMaxHeightHorizontalPos(v0, firstDeg);
+        float firstMaxHeightHorizontal = GetMaxHeightHorizontalPos(v0, firstDeg);
 
         // 方向
         Vector3 secondDir = (dir + Vector3.forward).normalized;
@@ -50,14 +50,14 @@ public class CoinSpawner : BaseGimmick
 
         Vector3 secondHorizontalDir = secondDir; secondHorizontalDir.y = 0;
 
-        float secondHorizontalDirDeg = GetMaxHeightHorizontalPos(v0, secondDeg);
+        float secondMaxHeightHorizontal = GetMaxHeightHorizontalPos(v0, secondDeg);
 
         // Coins are spaced 2.5 apart along the ground; once past the first arc's peak the distance
         // carries on in the second arc from its own peak.
         for (int i = 0; i < maxPutCount; i++)
         {
             Vector3 putPos = Vector3.zero;
-            if (firstDis < horizontalDirDeg)
+            if (firstDis < firstMaxHeightHorizontal)
             {
                 putPos = DralavelMath.GetParabolaPos(
                     v0, firstDeg, firstDis, horizontalDir);
@@ -65,7 +65,7 @@ public class CoinSpawner : BaseGimmick
             else
             {
                 putPos = DralavelMath.GetParabolaPos(
-                    v0, secondDeg, secondHorizontalDirDeg + firstDis - horizontalDirDeg, secondHorizontalDir);
+                    v0, secondDeg, secondMaxHeightHorizontal + firstDis - firstMaxHeightHorizontal, secondHorizontalDir);
             }
 
             Coin coin = SingletonMonoBehaviour<ObjectPutter>.Instance.PutObject(SpawnerType.Coin).GetComponent<Coin>();
